@@ -1,0 +1,6 @@
+namespace IdentityServerAspNetIdentity.Pages.Account
+{
+    public class AccountOptions
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Microsoft.AspNetCore.Mvc.RazorPages;
+
+namespace IdentityServerAspNetIdentity.Pages.Account
+{
+    public class CheckYourEmailModel : PageModel
+    {
+    }
+}
