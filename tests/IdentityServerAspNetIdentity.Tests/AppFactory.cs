@@ -34,7 +34,7 @@ public class AppFactory : WebApplicationFactory<Program>
     {
         var outbox = Path.Combine(_folder, "outbox");
         return Directory.Exists(outbox)
-            ? Directory.GetFiles(outbox).OrderBy(File.GetLastWriteTimeUtc).Select(File.ReadAllText).Where(m => m.Contains($"To: {address}\n")).ToArray()
+            ? Directory.GetFiles(outbox).Select(File.ReadAllText).Where(m => m.Contains($"To: {address}\n")).ToArray()
             : [];
     }
 

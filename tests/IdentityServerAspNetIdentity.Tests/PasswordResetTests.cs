@@ -59,12 +59,13 @@ public class PasswordResetTests(AppFactory app)
     {
         await app.RegisterAsync(AppFactory.NewUser("otp-bob", 302));
         await SendOtpAsync("otp-bob");
-        var otp = await SendOtpAsync("otp-bob");
+        await SendOtpAsync("otp-bob");
         using var scope = app.Services.CreateScope();
         var user = await scope.ServiceProvider.GetRequiredService<UserManager<User>>().FindByNameAsync("otp-bob");
         var context = scope.ServiceProvider.GetRequiredService<ApplicationDbContext>();
         var rows = await context.OtpVerifications.Where(o => o.UserRef == user!.Id).OrderBy(o => o.Id).ToListAsync();
         Assert.Equal(["expired", "pending"], rows.Select(o => o.Status));
+        var otp = rows[1].Otp;
 
         Assert.Equal(HttpStatusCode.BadRequest, (await VerifyAsync("otp-bob", $"{(int.Parse(otp) + 1) % 1000000:D6}")).StatusCode);
 
