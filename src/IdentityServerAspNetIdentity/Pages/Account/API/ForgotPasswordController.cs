@@ -1,3 +1,4 @@
+using IdentityServerAspNetIdentity.Configuration;
 using IdentityServerAspNetIdentity.Data;
 using IdentityServerAspNetIdentity.Interface;
 using IdentityServerAspNetIdentity.Models;
@@ -31,10 +32,10 @@ namespace IdentityServerAspNetIdentity.Pages.Account.API
         [HttpPost("forgot-password")]
         public async Task<IActionResult> SendOtp([FromBody] SendOtpRequest request)
         {
-            await _otpService.SendOtpAsync(request.UsernameOrEmail, "Forgot Password");
+            await _otpService.SendOtpAsync(request.UsernameOrEmail, Constants.forgotPassword);
             // The reply is the same whether or not the user exists, so this endpoint doesn't
             // reveal which accounts are registered.
-            return Ok(new { message = "If the user exists, an OTP has been sent." });
+            return Ok(new { message = Constants.IfTheUserExistsOTPSent });
         }
 
         [HttpPost("verify-otp")]
@@ -43,7 +44,7 @@ namespace IdentityServerAspNetIdentity.Pages.Account.API
             var isValid = await _otpService.VerifyOtpAsync(request.UsernameOrEmail, request.Otp);
             if (!isValid)
             {
-                return BadRequest(new { message = "Invalid or expired OTP." });
+                return BadRequest(new { message = Constants.InvalidOrExpiredOTP });
             }
 
             // A token is only issued after the OTP check passes. An empty token gets the same
@@ -51,7 +52,7 @@ namespace IdentityServerAspNetIdentity.Pages.Account.API
             var resetToken = await _otpService.GenerateResetTokenAsync(request.UsernameOrEmail);
             if (string.IsNullOrEmpty(resetToken))
             {
-                return BadRequest(new { message = "Invalid or expired OTP." });
+                return BadRequest(new { message = Constants.InvalidOrExpiredOTP });
             }
 
             return Ok(new { resetToken });
@@ -62,7 +63,7 @@ namespace IdentityServerAspNetIdentity.Pages.Account.API
         {
             if (request.NewPassword != request.ConfirmPassword)
             {
-                return BadRequest(new { message = "Passwords do not match." });
+                return BadRequest(new { message = Constants.passwordsDoNotMatch });
             }
 
             // The input may be an email or a username; the email lookup is tried first.
@@ -70,7 +71,7 @@ namespace IdentityServerAspNetIdentity.Pages.Account.API
                        ?? await _userManager.FindByNameAsync(request.UsernameOrEmail);
             if (user == null)
             {
-                return BadRequest(new { message = "User not found." });
+                return BadRequest(new { message = Constants.userNotFound });
             }
 
             var result = await _userManager.ResetPasswordAsync(user, request.ResetToken, request.NewPassword);
@@ -83,23 +84,23 @@ namespace IdentityServerAspNetIdentity.Pages.Account.API
             // record "verified". The newest verified record is marked "used". If none exists, the
             // reset still counts as successful.
             var otpRecord = await _context.OtpVerifications
-                .Where(o => o.UserRef == user.Id && o.Status == "verified")
+                .Where(o => o.UserRef == user.Id && o.Status == Constants.Verified)
                 .OrderByDescending(o => o.OtpVerifiedAt)
                 .FirstOrDefaultAsync();
 
             if (otpRecord != null)
             {
-                otpRecord.Status = "used";
+                otpRecord.Status = Constants.Used;
                 otpRecord.CTimeModified = DateTime.UtcNow;
                 await _context.SaveChangesAsync();
             }
             // The confirmation is sent only after the password and the OTP status have changed.
-            await _emailSender.SendEmailAsync(user.Email, "Harbor Stream Reset Password", @"
+            await _emailSender.SendEmailAsync(user.Email, Constants.DalriLioResetPassword, @"
                 <p>Hi User,</p>
                 <p>You've just changed your password.</p>
                 <p>If you didn't change your password, please feel free to write back to us at support@harborstream.example</p>
                 <p>Sincerely,<br/>Harbor Stream Support Team</p>");
-            return Ok(new { message = "Password reset successful." });
+            return Ok(new { message = Constants.PasswordResetSuccessful });
         }
     }
 }
